@@ -1,0 +1,158 @@
+using UnityEngine;
+
+/// <summary>
+/// Lays out the Ground pieces along one axis and, when enabled, leapfrogs StartGround ahead of the
+/// character once it has fallen far enough behind.
+/// </summary>
+public class GroundCtrl : Singleton<GroundCtrl>
+{
+    public GameObject[] Ground;
+    public GameObject LastGround;
+    public Transform CharPos;
+
+    [Header("StartGround Move 사용")]
+    public bool IsUseMoveStartGround;
+    public GameObject StartGround;
+
+    [Header("ReviveGround 사용")]
+    public bool IsUseReviveGround;
+    public GameObject ReviveGround;
+
+    [Header("StartGround 이동 및 GlobalData.StartGroundPos setting")]
+    public bool IsStartGroundGet;
+
+    int SetCount;
+    int _MoveDist;
+    int _CheckDist;
+    float Distance;
+
+    public int _MoveDistAdd;
+    [Header("캐릭터와의 거리 값(*_MoveDist)")]
+    public int _CheckDistAdd;
+   
+
+    private void Awake()
+    {
+        if (CharPos == null)
+        {
+            CharPos = GameObject.Find("Character").GetComponentInChildren<Transform>();
+        }
+    }
+
+    void Start()
+    {
+        // Piece spacing is GlobalData.MoveDist scaled by _MoveDistAdd; the trigger distance is
+        // that spacing times _CheckDistAdd, e.g. MoveDist 10, _MoveDistAdd 2, _CheckDistAdd 3
+        // gives spacing 20 and a trigger at 60.
+        _MoveDist = GlobalData.MoveDist * _MoveDistAdd;
+        _CheckDist = _MoveDist* _CheckDistAdd;
+        SetCount = Ground.Length;
+
+        // Publishes the piece count so other code can read it from GlobalData.
+        GlobalData.GroundCount = SetCount;
+
+        if (ReviveGround != null)
+        {
+            ReviveGround.SetActive(false);
+        }
+
+        GroundSetting();
+    }
+
+    /// <summary>
+    /// Piece a sits at (a + 1) spacings, so slot 0 is left free for StartGround at the origin; with
+    /// spacing 20 the pieces land at 20, 40, 60 and so on.
+    /// </summary>
+    public void GroundSetting()
+    {
+        for (int a = 0; a < SetCount; a ++)
+        {
+            Ground[a].SetActive(true);
+                // If both axis flags are set, the vertical placement wins because it is written
+                // last.
+                if (GlobalData.IsHMove)
+                {
+                    Ground[a].transform.localPosition = new Vector3(a * _MoveDist + _MoveDist, 0, 0);
+                }
+                if (GlobalData.IsVMove)
+                {
+                    Ground[a].transform.localPosition = new Vector3(0, 0, a * _MoveDist + _MoveDist);
+                }
+        }
+
+        if (StartGround != null)
+        {
+            StartGround.transform.localPosition = new Vector3(0, 0, 0);
+        }
+
+
+
+    }
+
+    /// <summary>
+    /// Puts ReviveGround under the character's recorded x position; always on the x axis, even in
+    /// vertical mode.
+    /// </summary>
+    public void ReviveGroundSetting()
+    {
+        if(IsUseReviveGround)
+        {
+            ReviveGround.SetActive(true);
+            ReviveGround.transform.position = new Vector3(GlobalData.CurCharPos, 0, 0);
+        }
+    }
+
+    void Update()
+    {
+        if (IsUseMoveStartGround)
+        {
+            DistCheck();
+        }
+    }
+
+    /// <summary>
+    /// Distance is rounded to a whole number before the comparison, so the trigger fires on whole
+    /// units only.
+    /// </summary>
+    void DistCheck()
+    {
+        if (GlobalData.IsHMove)
+        {
+            Distance = (int)Mathf.Round(CharPos.transform.position.x - StartGround.gameObject.transform.localPosition.x);
+        }
+        if (GlobalData.IsVMove)
+        {
+            Distance = (int)Mathf.Round(CharPos.transform.position.z - StartGround.gameObject.transform.localPosition.z);
+        }
+
+        if (Distance >= _CheckDist)
+        {
+            StartGroundMove();
+        }
+    }
+
+    /// <summary>
+    /// Jumps StartGround forward by CurStageLvCount spacings; the other two axes are reset to zero.
+    /// </summary>
+    public void StartGroundMove()
+    {
+        if (GlobalData.IsHMove)
+        {
+            StartGround.transform.position = new Vector3(StartGround.transform.position.x + GlobalData.CurStageLvCount * _MoveDist, 0, 0);
+            if (IsStartGroundGet)
+            {
+                GlobalData.StartGroundPosX = (int)Mathf.Round(StartGround.transform.localPosition.x);
+            }
+        }
+
+        if (GlobalData.IsVMove)
+        {
+            StartGround.transform.position = new Vector3(0, 0, StartGround.transform.position.z + GlobalData.CurStageLvCount * _MoveDist);
+            if (IsStartGroundGet)
+            {
+                GlobalData.StartGroundPosZ = (int)Mathf.Round(StartGround.transform.localPosition.z);
+            }
+        }
+    }
+
+}

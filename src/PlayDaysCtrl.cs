@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Counts distinct play days: a day is added on first launch and then whenever at least 24 hours
+/// have passed since the stored date.
+/// </summary>
+public class PlayDaysCtrl : Singleton<PlayDaysCtrl> {
+
+    private string StringDate;
+    private string newStringDate;
+    private DateTime OldDate;
+    private DateTime newDate;
+    private DateTime AddStartTime;
+    private DateTime AddElapseTime;
+
+    void Start () {
+        DaysChecks();
+    }
+
+
+    public void DaysChecks()
+    {
+        StringDate = PlayerPrefs.GetString("PlayDate");
+        if(string.IsNullOrEmpty(StringDate))
+        {
+            StringDate = Convert.ToString(DateTime.Now);
+            PlayerPrefs.SetString("PlayDate", StringDate);
+            PlayerPrefs.Save();
+            AddPlayDays(1);
+        }
+
+        // The stored date is parsed with the current culture, so it must be read back under the
+        // same culture it was written in.
+        OldDate = Convert.ToDateTime(StringDate);
+        newDate = System.DateTime.Now;
+
+        TimeSpan Days = newDate - OldDate;
+        int getDays = Days.Days;
+
+        // Days.Days is whole 24-hour periods, so launches at 23:00 and 08:00 the next day do not
+        // count as a new day.
+        if (getDays >= 1)
+        {
+            newStringDate = Convert.ToString(newDate);
+            PlayerPrefs.SetString("PlayDate", newStringDate);
+            PlayerPrefs.Save();
+            AddPlayDays(1);
+        }
+    }
+
+
+    public void AddPlayDays(int _AddDays)
+    {
+        // The _AddDays argument is ignored; every call adds exactly one.
+        int _PlayDaysCount = PlayerPrefs.GetInt("PlayDayTime");
+        _PlayDaysCount += 1;
+        PlayerPrefs.SetInt("PlayDayTime", _PlayDaysCount);
+        PlayerPrefs.Save();
+    }
+
+}

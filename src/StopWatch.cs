@@ -1,0 +1,108 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows elapsed play time and keeps the best time in PlayerPrefs, both as an int and as display
+/// text.
+/// </summary>
+public class StopWatch : Singleton<StopWatch>
+{
+    public Text BestTimeScoreText;
+    public Text CurTimeScoreText;
+
+    public Text ResultBestTimeScoreText;
+    public Text ResultCurTimeScoreText;
+
+    private string BestTimeScoreStr;
+    private int CurTimeScore;
+    private int BestTimeScore;
+
+    private float CurScoreF;
+
+
+    private float MillisecValue;
+    private int SecValue;
+    private int MinValue;
+
+    private int _TotalPlayTime;
+
+	void Start () {
+        GlobalData.IsStopWatchGo = false;
+
+        // The same key holds both an int and a string in PlayerPrefs; the two values are read
+        // separately.
+        BestTimeScoreStr = PlayerPrefs.GetString("BestTimeScore");
+        BestTimeScore = PlayerPrefs.GetInt("BestTimeScore");
+        CurTimeScoreText.text = "00 :00 :00";
+        ResultCurTimeScoreText.text = "00 :00 :00";
+        BestTimeScoreText.text = BestTimeScoreStr;
+        ResultBestTimeScoreText.text = BestTimeScoreStr;      
+    }
+	
+
+	void Update () {
+		if(GlobalData.IsStopWatchGo)
+        {
+            CurScoreF += Time.deltaTime;
+            // CurTimeScore is whole elapsed seconds plus one, so it is 1 on the first running
+            // frame.
+            CurTimeScore = (int)CurScoreF;
+            CurTimeScore += 1;
+
+            // The truncation makes this a per-frame counter rather than real milliseconds: it
+            // grows by one each frame and rolls into seconds after 100.
+            MillisecValue += Time.deltaTime;
+            MillisecValue = (int)MillisecValue;
+            if(MillisecValue > 100)
+            {
+                SecValue += 1;
+                MillisecValue = 0;
+            }
+            else
+            {
+                MillisecValue += 1;
+            }
+
+            if (SecValue > 60)
+            {
+                MinValue += 1;
+                SecValue = 0;
+            }
+
+        }
+
+        else
+        {
+            MillisecValue = (int)MillisecValue;
+        }
+
+        var _CurValue = string.Format("{0:00} : {1:00} : {2:00}", MinValue, SecValue, MillisecValue);
+        CurTimeScoreText.text = _CurValue;
+        ResultCurTimeScoreText.text = _CurValue;
+
+        // This runs even while stopped, but CurTimeScore only changes while running, so a new best
+        // is saved once per increase.
+        if(BestTimeScore < CurTimeScore)
+        {
+            BestTimeScore = CurTimeScore;
+            BestTimeScoreStr = _CurValue;
+            BestTimeScoreText.text = _CurValue;
+            ResultBestTimeScoreText.text = _CurValue;
+            PlayerPrefs.SetInt("BestTimeScore", BestTimeScore);
+            PlayerPrefs.SetString("BestTimeScore", BestTimeScoreStr);
+            PlayerPrefs.Save();
+        }
+	}
+
+    public void EndTime()
+    {
+        GlobalData.IsStopWatchGo = false;
+        _TotalPlayTime = PlayerPrefs.GetInt("TotalPlayTime");
+        // Converts minutes and seconds to total seconds, for example 2 min 5 s gives 125.
+        int _MinsValue = (int)Mathf.Round(MinValue * 60 + SecValue);
+        int _TimeSum = _TotalPlayTime + _MinsValue;
+        PlayerPrefs.SetInt("TotalPlayTime", _TimeSum);
+        PlayerPrefs.Save();
+    }
+
+}
