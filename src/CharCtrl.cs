@@ -380,12 +380,10 @@ public class CharCtrl : Singleton<CharCtrl> {
             if (GlobalData.CurCharPos < GlobalData.MoveDist * ReviveDistCount)
             {
                 GlobalData.FinalGameOverBool = true;
-                StartCoroutine("ReviveCheckGo");
             }
         }
 
-        // After a final game over the revive check was already started above, so it runs again
-        // here.
+        // A final game over starts its revive check here, once.
         if(GlobalData.FinalGameOverBool)
         {
             StartCoroutine("ReviveCheckGo");

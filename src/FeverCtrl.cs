@@ -186,9 +186,8 @@ public class FeverCtrl : Singleton<FeverCtrl>
             }
 
             FeverGageBar.fillAmount = FeverBarValue * FeverGageBarMax;
-            // The first number is the rounded ratio, so it reads 0 until the bar is at least half
-            // full and 1 afterwards.
-            Fevercounttxt.text = ((int)Mathf.Round(FeverBarValue)).ToString() + "/" + ((int)Mathf.Round(FeverCount)).ToString();
+            // The rounded count over FeverMax, e.g. "37/100".
+            Fevercounttxt.text = ((int)Mathf.Round(FeverCount)).ToString() + "/" + FeverMax.ToString();
         }
 
         if (!GlobalData.IsUseFeverGage)

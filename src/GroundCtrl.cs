@@ -78,6 +78,11 @@ public class GroundCtrl : Singleton<GroundCtrl>
                 {
                     Ground[a].transform.localPosition = new Vector3(0, 0, a * _MoveDist + _MoveDist);
                 }
+                ItemCtrl[] _Items = Ground[a].GetComponentsInChildren<ItemCtrl>();
+                for (int i = 0; i < _Items.Length; i++)
+                {
+                    _Items[i].ItemSetting();
+                }
         }
 
         if (StartGround != null)

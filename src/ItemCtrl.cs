@@ -77,15 +77,14 @@ public class ItemCtrl : MonoBehaviour
                 MonPer = 5;
             }
             int ranRingMax = ranPointMax + MonPer + ranFeverMax;
-            // With weight 3 the roll is 0..17: 0..3 leaves the slot empty, 4 and 5 place a
-            // monster, 6..17 place fever. The strict bounds mean a weight of 1 never places a
-            // monster.
+            // With weight 3 the roll is 0..17: 0..2 leaves the slot empty, 3..5 place a monster,
+            // 6..17 place fever.
             int RanRing = Random.Range(0, ranRingMax);
-            if (RanRing <= ranPointMax)
+            if (RanRing < ranPointMax)
             {
                 return;
             }
-            if (ranPointMax < RanRing && RanRing < ranPointMax + MonPer)
+            if (ranPointMax <= RanRing && RanRing < ranPointMax + MonPer)
             {
                 MonGo();
             }

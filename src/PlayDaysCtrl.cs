@@ -52,9 +52,8 @@ public class PlayDaysCtrl : Singleton<PlayDaysCtrl> {
 
     public void AddPlayDays(int _AddDays)
     {
-        // The _AddDays argument is ignored; every call adds exactly one.
         int _PlayDaysCount = PlayerPrefs.GetInt("PlayDayTime");
-        _PlayDaysCount += 1;
+        _PlayDaysCount += _AddDays;
         PlayerPrefs.SetInt("PlayDayTime", _PlayDaysCount);
         PlayerPrefs.Save();
     }

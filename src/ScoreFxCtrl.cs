@@ -54,7 +54,7 @@ public class ScoreFxCtrl : Singleton<ScoreFxCtrl>
             // 5.
             float _Pitch = 0.3f + (_StepCount * 0.1f); //최소치 0.3
             float _Volume = 0.5f + (_StepCount * 0.15f); //최소치 0.5
-            SoundMgr.Instance.PlaySoundSFX("PointGet", _Pitch, _Volume);
+            SoundMgr.Instance.PlaySoundSFX("PointGet", _Volume, _Pitch);
         }
 
         if (!IsUseLocalCombo && !GlobalData.IsLobby)

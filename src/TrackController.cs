@@ -40,6 +40,11 @@ public class TrackController : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        Init();
+    }
+
     /// <summary>
     /// Repeated calls don't add Tapjoy handlers again, because TapjoyEvent.Init checks its own
     /// flag.
