@@ -29,6 +29,56 @@ public abstract class PlayTest : IDisposable
 
     protected void Start() => Session.Start();
 
+    /// <summary>Started, Go clicked and its 1.2 s passed: taps dash.</summary>
+    protected void StartPlaying()
+    {
+        Start();
+        Do("click Go", "wait 1.3");
+    }
+
+    protected void Dash(int times = 1)
+    {
+        for (int i = 0; i < times; i++) Do("tap", "wait 0.3");
+    }
+
+    protected static CharCtrl Character => Find<CharCtrl>();
+
+    /// <summary>The item slot on ground piece n, which the (n+1)th dash reaches.</summary>
+    protected static ItemCtrl Slot(int piece) => Obj("Ground_" + piece).GetComponentInChildren<ItemCtrl>();
+
+    /// <summary>Every slot set again as a point-ring slot, so no monster stands in the way.</summary>
+    protected static void PointRingsOnly()
+    {
+        for (int a = 0; a < Scenes.GroundPieces; a++)
+        {
+            Slot(a).isPoint = true;
+            Slot(a).ItemSetting();
+        }
+    }
+
+    /// <summary>A monster in slot n, tall enough that the dash there hits it at any height.</summary>
+    protected static PointCollCheck MonsterIn(int piece)
+    {
+        ItemCtrl slot = Slot(piece);
+        slot._Point.SetActive(false);
+        slot._Fever.SetActive(false);
+        slot._Mon.SetActive(true);
+        slot._Mon.GetComponent<BoxCollider>().size = new Vector3(0.5f, 20, 1);
+        PointCollCheck monster = slot._Mon.GetComponent<PointCollCheck>();
+        monster.ResetColl();
+        return monster;
+    }
+
+    protected static string Text(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
+
+    /// <summary>Saved data of this version, for the next start.</summary>
+    protected static void Save(string key, int value)
+    {
+        PlayerPrefs.SetInt("VersionNum", 2);
+        PlayerPrefs.SetInt(key, value);
+        PlayerPrefs.Save();
+    }
+
     protected void Do(params string[] commands)
     {
         foreach (string command in commands) Session.Execute(command);

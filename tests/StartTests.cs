@@ -1,5 +1,6 @@
+using System;
+using TapjoyUnity;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : PlayTest
@@ -12,5 +13,68 @@ public class StartTests : PlayTest
         Assert.Contains("ProgressTxt: 50", Screen);
         Assert.Equal("Game", Engine.ActiveScene);
         Assert.NotNull(Find<CharCtrl>());
+    }
+
+    [Fact]
+    public void SavedDataOfAnotherVersionIsWipedOnceAndTheSameVersionKeepsIt()
+    {
+        PlayerPrefs.SetInt("VersionNum", 1);
+        PlayerPrefs.SetInt("BestScore", 50);
+        PlayerPrefs.Save();
+        Start();
+        Assert.Equal(0, PlayerPrefs.GetInt("BestScore"));
+        Assert.Equal(2, PlayerPrefs.GetInt("VersionNum"));
+
+        Save("BestScore", 50);
+        Start();
+        Assert.Equal(50, PlayerPrefs.GetInt("BestScore"));
+    }
+
+    [Fact]
+    public void FirstStartCountsDayOneAndAStartADayLaterOneMore()
+    {
+        Start();
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayDayTime"));
+        Start();
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayDayTime"));
+
+        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-23)));
+        PlayerPrefs.Save();
+        Start();
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayDayTime"));
+
+        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-25)));
+        PlayerPrefs.Save();
+        Start();
+        Assert.Equal(2, PlayerPrefs.GetInt("PlayDayTime"));
+    }
+
+    [Fact]
+    public void AddPlayDaysAddsTheDaysGiven()
+    {
+        Scenes.Register();
+        Engine.LoadScene("Loading");
+        Engine.Step();
+        Find<PlayDaysCtrl>().AddPlayDays(3);
+        Assert.Equal(4, PlayerPrefs.GetInt("PlayDayTime"));
+    }
+
+    [Fact]
+    public void SoundsAreSilentUntilTheirStartTimeThenPlayByNameWithTheirSettings()
+    {
+        Scenes.Register();
+        Engine.LoadScene("Loading");
+        Engine.Step();
+        SoundMgr sound = Find<SoundMgr>();
+        sound.PlaySound("BtnA");
+        Assert.DoesNotContain(Engine.Printed, l => l.StartsWith("[sound]"));
+
+        Engine.Run(1f);
+        sound.PlaySound("BtnA");
+        sound.PlaySoundSFX("PointGet", 0.5f, 1.25f);
+        sound.PlaySound("NoSuchSound");
+        Assert.Equal(new[] { "[sound] BtnA volume 0.7 pitch 1", "[sound] PointGet volume 0.5 pitch 1.25" },
+            Engine.Printed.FindAll(l => l.StartsWith("[sound]")));
+        Assert.Equal(7, sound.gameObject.GetComponentsInChildren<AudioSource>().Length);
     }
 }
