@@ -29,6 +29,15 @@ public abstract class PlayTest : IDisposable
 
     protected void Start() => Session.Start();
 
+    /// <summary>A new start that stays in the Loading scene for one frame.</summary>
+    protected static void StartLoadingScene()
+    {
+        typeof(GlobalData).TypeInitializer.Invoke(null, null);
+        Scenes.Register();
+        Engine.LoadScene("Loading");
+        Engine.Step();
+    }
+
     /// <summary>Started, Go clicked and its 1.2 s passed: taps dash.</summary>
     protected void StartPlaying()
     {

@@ -52,9 +52,7 @@ public class StartTests : PlayTest
     [Fact]
     public void AddPlayDaysAddsTheDaysGiven()
     {
-        Scenes.Register();
-        Engine.LoadScene("Loading");
-        Engine.Step();
+        StartLoadingScene();
         Find<PlayDaysCtrl>().AddPlayDays(3);
         Assert.Equal(4, PlayerPrefs.GetInt("PlayDayTime"));
     }
@@ -62,9 +60,7 @@ public class StartTests : PlayTest
     [Fact]
     public void SoundsAreSilentUntilTheirStartTimeThenPlayByNameWithTheirSettings()
     {
-        Scenes.Register();
-        Engine.LoadScene("Loading");
-        Engine.Step();
+        StartLoadingScene();
         SoundMgr sound = Find<SoundMgr>();
         sound.PlaySound("BtnA");
         Assert.DoesNotContain(Engine.Printed, l => l.StartsWith("[sound]"));
