@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using TapjoyUnity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +14,8 @@ using UnityEngine.UI;
 public class Session
 {
     public Action<string> Output = Console.WriteLine;
+    /// <summary>GlobalData as a new start of the app has it, taken before any game code runs.</summary>
+    static readonly Dictionary<FieldInfo, object> startData = typeof(GlobalData).GetFields(BindingFlags.Static | BindingFlags.Public).ToDictionary(f => f, f => f.GetValue(null));
     readonly Dictionary<object, string> shownTexts = new Dictionary<object, string>();
     readonly Dictionary<GameObject, bool> shownWindows = new Dictionary<GameObject, bool>();
     readonly Dictionary<Animator, string> shownStates = new Dictionary<Animator, string>();
@@ -20,7 +23,7 @@ public class Session
     /// <summary>A new start of the app: static state fresh, the Loading scene until the Game scene is up.</summary>
     public void Start()
     {
-        typeof(GlobalData).TypeInitializer.Invoke(null, null);
+        ResetGlobalData();
         Engine.Reset();
         Scenes.Register();
         Engine.LoadScene("Loading");
@@ -34,6 +37,14 @@ public class Session
         }
         Engine.Step();
         Report();
+    }
+
+    public static void ResetGlobalData()
+    {
+        foreach (KeyValuePair<FieldInfo, object> field in startData)
+        {
+            field.Key.SetValue(null, field.Value);
+        }
     }
 
     public void Execute(string line)

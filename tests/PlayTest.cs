@@ -32,7 +32,7 @@ public abstract class PlayTest : IDisposable
     /// <summary>A new start that stays in the Loading scene for one frame.</summary>
     protected static void StartLoadingScene()
     {
-        typeof(GlobalData).TypeInitializer.Invoke(null, null);
+        Session.ResetGlobalData();
         Scenes.Register();
         Engine.LoadScene("Loading");
         Engine.Step();
