@@ -94,6 +94,7 @@ public class ItemTests : PlayTest
         {
             add.StepTimeGet(1, "Point", Vector3.zero);
         }
+        Do("wait 0");
         Assert.Equal(24, add.FXStepA.emission.rateOverTime.constant);
         Assert.Equal("FX_ComboTxt: Marvelous", Screen.Last(l => l.StartsWith("FX_ComboTxt")) ?? "");
         Do("wait 8");
