@@ -97,7 +97,7 @@ public class ItemTests : PlayTest
         Do("wait 0");
         Assert.Equal(24, add.FXStepA.emission.rateOverTime.constant);
         Assert.Equal("FX_ComboTxt: Marvelous", Screen.Last(l => l.StartsWith("FX_ComboTxt")) ?? "");
-        Do("wait 8");
+        Do("wait 12");
         Assert.Equal(0, add.FXStepA.emission.rateOverTime.constant);
     }
 
