@@ -113,8 +113,8 @@ public static class Scenes
         GameObject character = Obj("Character", null, 0, 2, 0);
         character.tag = "Player";
         GameObject mesh = Obj("Mesh", character);
-        GameObject normalLook = Obj("NormalLook", mesh);
-        GameObject deadLook = Obj("DeadLook", mesh, active: false);
+        GameObject normalLook = Obj("NormalLook", character);
+        GameObject deadLook = Obj("DeadLook", character, active: false);
         Obj("JumpSound", mesh).AddComponent<AudioSource>().clip = new AudioClip { name = "Jump" };
         CharCtrl charCtrl = character.AddComponent<CharCtrl>();
         charCtrl.Mesh = mesh;

@@ -78,6 +78,14 @@ public abstract class PlayTest : IDisposable
         return monster;
     }
 
+    /// <summary>The next dash runs into a monster.</summary>
+    protected void DieOnNextDash()
+    {
+        PointRingsOnly();
+        MonsterIn(GlobalData.CurCharPos / GlobalData.MoveDist);
+        Dash();
+    }
+
     protected static string Text(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
 
     /// <summary>Saved data of this version, for the next start.</summary>
