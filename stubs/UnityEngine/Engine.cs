@@ -177,7 +177,6 @@ namespace UnityEngine
             g.destroyed = true;
             foreach (Component c in g.components) c.destroyed = true;
             foreach (Transform child in g.transform.children) MarkDestroyed(child.gameObject);
-            foreach (Coroutine r in routines) if (r.owner.gameObject == null) r.done = true;
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
