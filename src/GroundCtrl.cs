@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Lays out the Ground pieces along one axis and, when enabled, leapfrogs StartGround ahead of the
-/// character once it has fallen far enough behind.
+/// Lays out the Ground pieces along one axis, moves each passed piece on past LastGround and, when
+/// enabled, leapfrogs StartGround ahead of the character once it has fallen far enough behind.
 /// </summary>
 public class GroundCtrl : Singleton<GroundCtrl>
 {
@@ -112,6 +112,38 @@ public class GroundCtrl : Singleton<GroundCtrl>
         if (IsUseMoveStartGround)
         {
             DistCheck();
+        }
+        GroundMoveCheck();
+    }
+
+    /// <summary>
+    /// A piece the character has passed by _CheckDist or more moves to _MoveDist after LastGround and
+    /// becomes LastGround; its item slots, with their _ItemPos, are set again as GroundSetting sets them.
+    /// </summary>
+    void GroundMoveCheck()
+    {
+        for (int a = 0; a < SetCount; a++)
+        {
+            Vector3 _OldPos = Ground[a].transform.position;
+            if (GlobalData.IsHMove && CharPos.position.x - _OldPos.x >= _CheckDist)
+            {
+                Ground[a].transform.localPosition = new Vector3(LastGround.transform.localPosition.x + _MoveDist, 0, 0);
+            }
+            if (GlobalData.IsVMove && CharPos.position.z - _OldPos.z >= _CheckDist)
+            {
+                Ground[a].transform.localPosition = new Vector3(0, 0, LastGround.transform.localPosition.z + _MoveDist);
+            }
+            Vector3 _Moved = Ground[a].transform.position - _OldPos;
+            if (_Moved.x != 0 || _Moved.z != 0)
+            {
+                LastGround = Ground[a];
+                ItemCtrl[] _Items = Ground[a].GetComponentsInChildren<ItemCtrl>();
+                for (int i = 0; i < _Items.Length; i++)
+                {
+                    _Items[i]._ItemPos += _Moved;
+                    _Items[i].ItemSetting();
+                }
+            }
         }
     }
 

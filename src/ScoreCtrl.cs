@@ -102,6 +102,7 @@ public class ScoreCtrl : Singleton<ScoreCtrl>
         // A delay of zero still waits until the next frame before the clear window is hidden.
         StartCoroutine(ClearWinSetting(0f, false));
         CurScore = 0; 
+        AddScore = 0;
 
         // Calling with zero only draws the bar and labels from the current counter; the stage
         // count is not moved.
@@ -168,9 +169,10 @@ public class ScoreCtrl : Singleton<ScoreCtrl>
     public void TotalScoreCheck()
     {
         int _TotalScore = PlayerPrefs.GetInt("TotalScore");
-        // Adds this run's current score to the saved lifetime total. Calling it twice in one run
-        // counts the same score twice.
-        _TotalScore = _TotalScore + CurScore;
+        // Adds the score gained since the last call of this run to the saved lifetime total;
+        // AddScore holds what this run has already added.
+        _TotalScore = _TotalScore + CurScore - AddScore;
+        AddScore = CurScore;
         PlayerPrefs.SetInt("TotalScore", _TotalScore);
         PlayerPrefs.Save();
     }

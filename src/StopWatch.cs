@@ -20,7 +20,7 @@ public class StopWatch : Singleton<StopWatch>
     private float CurScoreF;
 
 
-    private float MillisecValue;
+    private double MillisecValue;
     private int SecValue;
     private int MinValue;
 
@@ -29,9 +29,7 @@ public class StopWatch : Singleton<StopWatch>
 	void Start () {
         GlobalData.IsStopWatchGo = false;
 
-        // The same key holds both an int and a string in PlayerPrefs; the two values are read
-        // separately.
-        BestTimeScoreStr = PlayerPrefs.GetString("BestTimeScore");
+        BestTimeScoreStr = PlayerPrefs.GetString("BestTimeScoreStr");
         BestTimeScore = PlayerPrefs.GetInt("BestTimeScore");
         CurTimeScoreText.text = "00 :00 :00";
         ResultCurTimeScoreText.text = "00 :00 :00";
@@ -49,21 +47,16 @@ public class StopWatch : Singleton<StopWatch>
             CurTimeScore = (int)CurScoreF;
             CurTimeScore += 1;
 
-            // The truncation makes this a per-frame counter rather than real milliseconds: it
-            // grows by one each frame and rolls into seconds after 100.
-            MillisecValue += Time.deltaTime;
-            MillisecValue = (int)MillisecValue;
-            if(MillisecValue > 100)
+            // Hundredths of a second, kept as a double so that small frame times add up without
+            // drift; they roll into a second at 100.
+            MillisecValue += Time.deltaTime * 100;
+            if(MillisecValue >= 100)
             {
                 SecValue += 1;
-                MillisecValue = 0;
-            }
-            else
-            {
-                MillisecValue += 1;
+                MillisecValue -= 100;
             }
 
-            if (SecValue > 60)
+            if (SecValue >= 60)
             {
                 MinValue += 1;
                 SecValue = 0;
@@ -76,7 +69,7 @@ public class StopWatch : Singleton<StopWatch>
             MillisecValue = (int)MillisecValue;
         }
 
-        var _CurValue = string.Format("{0:00} : {1:00} : {2:00}", MinValue, SecValue, MillisecValue);
+        var _CurValue = string.Format("{0:00} : {1:00} : {2:00}", MinValue, SecValue, (int)MillisecValue);
         CurTimeScoreText.text = _CurValue;
         ResultCurTimeScoreText.text = _CurValue;
 
@@ -89,7 +82,7 @@ public class StopWatch : Singleton<StopWatch>
             BestTimeScoreText.text = _CurValue;
             ResultBestTimeScoreText.text = _CurValue;
             PlayerPrefs.SetInt("BestTimeScore", BestTimeScore);
-            PlayerPrefs.SetString("BestTimeScore", BestTimeScoreStr);
+            PlayerPrefs.SetString("BestTimeScoreStr", BestTimeScoreStr);
             PlayerPrefs.Save();
         }
 	}

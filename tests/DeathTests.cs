@@ -67,19 +67,33 @@ public class DeathTests : PlayTest
     }
 
     [Fact]
-    public void TheStopwatchRunsWhilePlayingSavesItsBestAndGameOverAddsTheTime()
+    public void TheStopwatchShowsThePlayTimeRollsTheMinuteAndGameOverAddsTheTime()
     {
         StartPlaying();
-        Do("wait 2");
-        Assert.NotEqual("00 : 00 : 00", Text("CurTimeScoreText"));
-        Assert.True(PlayerPrefs.GetInt("BestTimeScore") > 1);
-        Assert.Equal(Text("BestTimeScoreText"), PlayerPrefs.GetString("BestTimeScore"));
+        Do("wait 3.15");
+        Assert.Equal("00 : 03 : 25", Text("CurTimeScoreText"));
+        Assert.Equal(Text("BestTimeScoreText"), PlayerPrefs.GetString("BestTimeScoreStr"));
+        Do("wait 57.75");
+        Assert.Equal("01 : 01 : 00", Text("CurTimeScoreText"));
 
         DieOnNextDash();
         Do("wait 2");
-        string[] shown = Text("ResultCurTimeScoreText").Split(" : ");
-        Assert.Equal(int.Parse(shown[0]) * 60 + int.Parse(shown[1]), PlayerPrefs.GetInt("TotalPlayTime"));
-        Assert.True(PlayerPrefs.GetInt("TotalPlayTime") > 0);
+        Assert.StartsWith("01 : 03 : ", Text("ResultCurTimeScoreText"));
+        Assert.Equal(63, PlayerPrefs.GetInt("TotalPlayTime"));
         Assert.False(GlobalData.IsStopWatchGo);
+    }
+
+    [Fact]
+    public void TheBestTimeSurvivesARestartAndAShorterRunDoesNotReplaceIt()
+    {
+        StartPlaying();
+        Do("wait 3");
+        string best = Text("BestTimeScoreText");
+        StartPlaying();
+        Assert.Equal(best, Text("BestTimeScoreText"));
+        Do("wait 1");
+        Assert.Equal(best, Text("BestTimeScoreText"));
+        Assert.Equal(best, PlayerPrefs.GetString("BestTimeScoreStr"));
+        Assert.Equal(4, PlayerPrefs.GetInt("BestTimeScore"));
     }
 }

@@ -110,6 +110,17 @@ public class PlayTests : PlayTest
     }
 
     [Fact]
+    public void TwoClearsInOneRunAddUpToTheScoreAtTheSecondClear()
+    {
+        StartPlaying();
+        PointRingsOnly();
+        Dash(10);
+        Do("wait 3", "click Next", "wait 1.3");
+        Dash(12);
+        Assert.Equal(int.Parse(Text("ScoreTxt")), PlayerPrefs.GetInt("TotalScore"));
+    }
+
+    [Fact]
     public void TheClearBonusRoundsItsHalfToEven()
     {
         Save("StageLv", 2);
@@ -140,5 +151,24 @@ public class PlayTests : PlayTest
         Dash();
         Assert.Equal(GlobalData.CurStageLvCount * GlobalData.MoveDist, Obj("StartGround").transform.position.x);
         Assert.Equal(GlobalData.CurStageLvCount * GlobalData.MoveDist, GlobalData.StartGroundPosX);
+    }
+
+    [Fact]
+    public void PassedPiecesMoveOnPastTheLastSoPickupsGoOnBeyondIt()
+    {
+        StartPlaying();
+        PointRingsOnly();
+        GlobalData.CurStageLvCount = 100;
+        Dash(Scenes.GroundPieces + 1);
+        int score = int.Parse(Text("ScoreTxt"));
+        Dash();
+        Assert.True(int.Parse(Text("ScoreTxt")) > score);
+        Assert.Equal((Scenes.GroundPieces + 1) * GlobalData.MoveDist, Obj("Ground_0").transform.position.x);
+
+        Slot(0).isPoint = false;
+        Slot(0).isfever = true;
+        GlobalData.IsFeverItemSet = false;
+        Slot(0).ItemSetting();
+        Assert.Equal(Obj("Ground_0").transform.position.x, Slot(0)._Fever.transform.position.x);
     }
 }

@@ -100,8 +100,8 @@ namespace UnityEngine
         public static void OpenURL(string url) => Engine.Print("[open url] " + url);
     }
 
-    /// <summary>Ints and strings under separate keys, saved to the JSON file that
-    /// UNITY_PLAYERPREFS names (default: playerprefs.json in the working folder).</summary>
+    /// <summary>One value a key, an int or a string, as in Unity: a Set of either type replaces it. Saved
+    /// to the JSON file that UNITY_PLAYERPREFS names (default: playerprefs.json in the working folder).</summary>
     public static class PlayerPrefs
     {
         class Store
@@ -134,8 +134,17 @@ namespace UnityEngine
 
         public static int GetInt(string key) => Data.Ints.TryGetValue(key, out int v) ? v : 0;
         public static string GetString(string key) => Data.Strings.TryGetValue(key, out string v) ? v : "";
-        public static void SetInt(string key, int value) => Data.Ints[key] = value;
-        public static void SetString(string key, string value) => Data.Strings[key] = value;
+        public static void SetInt(string key, int value)
+        {
+            Data.Strings.Remove(key);
+            Data.Ints[key] = value;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Data.Ints.Remove(key);
+            Data.Strings[key] = value;
+        }
 
         public static void DeleteAll()
         {
