@@ -218,14 +218,14 @@ public class CharCtrl : Singleton<CharCtrl> {
                     FX_FeverDash.SetActive(false);
                 }
 
-                // Dashes always move along x with z set to 0, even when IsVMove is set.
+                // Dashes move along x with z set to 0, or along z with x set to 0 when IsVMove is set.
                 this.gameObject.transform.position = Vector3.Lerp(startPoint, endPoint, JumpCompleteTime);
 
                 if (!IsMonDead)
                 {
-                    // The dash finishes once the rounded x reaches the target, before the lerp is
-                    // fully complete.
-                    if ((int)Mathf.Round(this.transform.position.x) == (int)Mathf.Round(endPoint.x))
+                    // The dash finishes once the rounded position reaches the target, before the
+                    // lerp is fully complete.
+                    if ((int)Mathf.Round(this.transform.position.x) == (int)Mathf.Round(endPoint.x) && (int)Mathf.Round(this.transform.position.z) == (int)Mathf.Round(endPoint.z))
                     {
                         CharPos += _MoveDist;
                         GlobalData.CurCharPos = CharPos;
@@ -280,9 +280,18 @@ public class CharCtrl : Singleton<CharCtrl> {
 
         JumpStartTime = Time.time;
         JumpStartH = this.transform.position.y;
-        // Start uses the grid position, not the current x, so any drift is snapped back.
-        startPoint = new Vector3(CharPos, JumpStartH, 0);
-        endPoint = new Vector3(CharPos + _MoveDist, JumpStartH, 0);
+        // Start uses the grid position along the move axis, not the current one, so any drift is
+        // snapped back.
+        if (GlobalData.IsHMove)
+        {
+            startPoint = new Vector3(CharPos, JumpStartH, 0);
+            endPoint = new Vector3(CharPos + _MoveDist, JumpStartH, 0);
+        }
+        if (GlobalData.IsVMove)
+        {
+            startPoint = new Vector3(0, JumpStartH, CharPos);
+            endPoint = new Vector3(0, JumpStartH, CharPos + _MoveDist);
+        }
 
         GlobalData.isJump = true;
     }

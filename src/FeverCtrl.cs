@@ -270,8 +270,8 @@ public class FeverCtrl : Singleton<FeverCtrl>
     }
 
     /// <summary>
-    /// Any volume of 0.1 or less stops the ambient sound instead of setting it; nothing here
-    /// restarts it.
+    /// Any volume of 0.1 or less stops the ambient sound instead of setting it; a higher volume
+    /// plays it again if it was stopped.
     /// </summary>
     public void BGMSet(float _Volume)
     {
@@ -284,6 +284,10 @@ public class FeverCtrl : Singleton<FeverCtrl>
             if (_Volume > 0.1f)
             {
                 AmbientSound.volume = _Volume;
+                if (!AmbientSound.isPlaying)
+                {
+                    AmbientSound.Play();
+                }
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -24,15 +25,15 @@ public class PlayDaysCtrl : Singleton<PlayDaysCtrl> {
         StringDate = PlayerPrefs.GetString("PlayDate");
         if(string.IsNullOrEmpty(StringDate))
         {
-            StringDate = Convert.ToString(DateTime.Now);
+            StringDate = Convert.ToString(DateTime.Now, CultureInfo.InvariantCulture);
             PlayerPrefs.SetString("PlayDate", StringDate);
             PlayerPrefs.Save();
             AddPlayDays(1);
         }
 
-        // The stored date is parsed with the current culture, so it must be read back under the
-        // same culture it was written in.
-        OldDate = Convert.ToDateTime(StringDate);
+        // The stored date is written and read in the invariant culture, so a change of the
+        // device's region or language between launches does not change how it parses.
+        OldDate = Convert.ToDateTime(StringDate, CultureInfo.InvariantCulture);
         newDate = System.DateTime.Now;
 
         TimeSpan Days = newDate - OldDate;
@@ -42,7 +43,7 @@ public class PlayDaysCtrl : Singleton<PlayDaysCtrl> {
         // count as a new day.
         if (getDays >= 1)
         {
-            newStringDate = Convert.ToString(newDate);
+            newStringDate = Convert.ToString(newDate, CultureInfo.InvariantCulture);
             PlayerPrefs.SetString("PlayDate", newStringDate);
             PlayerPrefs.Save();
             AddPlayDays(1);

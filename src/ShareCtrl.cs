@@ -18,7 +18,11 @@ public class ShareCtrl : Singleton<ShareCtrl>
     public void ShareText()
     {
         Singleton<SoundMgr>.Instance.PlaySound("BtnA");
+#if UNITY_IOS
+        Singleton<GeneralShare>.Instance.shareText(AdressIOS);
+#else
         Singleton<GeneralShare>.Instance.shareText(AdressAndroid);
+#endif
     }
 
     public void OpenFaceBookPageURL()

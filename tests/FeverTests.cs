@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,29 @@ public class FeverTests : PlayTest
         Assert.False(GlobalData.isFeverOn);
         Assert.Contains("[window] FeverUI closed", Screen);
         Assert.Equal(0.5f, Character.GetComponent<SphereCollider>().radius);
+    }
+
+    [Fact]
+    public void TheAmbientSoundStopsForFeverAndPlaysAgainAfterIt()
+    {
+        Start();
+        AudioSource ambient = null;
+        Action build = Engine.Scenes["Game"];
+        Engine.Scenes["Game"] = () =>
+        {
+            build();
+            Find<FeverCtrl>().IsUseBGM = true;
+            ambient = Obj("Character").AddComponent<AudioSource>();
+            ambient.Play();
+        };
+        Engine.LoadScene("Game");
+        Do("click Go", "wait 1.3");
+        Find<FeverCtrl>().FeverCheck(100);
+        Assert.False(ambient.isPlaying);
+        Do("wait 11");
+        Assert.False(GlobalData.isFeverOn);
+        Assert.True(ambient.isPlaying);
+        Assert.Equal(0.3f, ambient.volume);
     }
 
     [Fact]

@@ -45,6 +45,19 @@ public class PlayTests : PlayTest
     }
 
     [Fact]
+    public void WithVerticalMoveATapDashesAlongZ()
+    {
+        Start();
+        GlobalData.IsHMove = false;
+        GlobalData.IsVMove = true;
+        Character.ReviveCharSetting();
+        Do("click Go", "wait 1.3", "tap", "wait 0.3");
+        Assert.Equal(GlobalData.MoveDist, GlobalData.CurCharPos);
+        Assert.Equal(GlobalData.MoveDist, Mathf.Round(Character.transform.position.z));
+        Assert.Equal(0, Character.transform.position.x);
+    }
+
+    [Fact]
     public void ATapOnAButtonOrWhilePausedDoesNotDash()
     {
         StartPlaying();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using TapjoyUnity;
 using UnityEngine;
 using Xunit;
@@ -33,17 +34,22 @@ public class StartTests : PlayTest
     [Fact]
     public void FirstStartCountsDayOneAndAStartADayLaterOneMore()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Start();
         Assert.Equal(1, PlayerPrefs.GetInt("PlayDayTime"));
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Start();
+        CultureInfo.CurrentCulture = culture;
+        Assert.DoesNotContain(Engine.Printed, line => line.StartsWith("Exception"));
         Assert.Equal(1, PlayerPrefs.GetInt("PlayDayTime"));
 
-        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-23)));
+        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-23), CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
         Start();
         Assert.Equal(1, PlayerPrefs.GetInt("PlayDayTime"));
 
-        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-25)));
+        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Now.AddHours(-25), CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
         Start();
         Assert.Equal(2, PlayerPrefs.GetInt("PlayDayTime"));
