@@ -96,7 +96,7 @@ public class FeverCtrl : Singleton<FeverCtrl>
     void Update()
     {
         // Keeps this object on the character so its trigger and collider follow the player.
-        this.transform.position = new Vector3(CharPos.position.x, CharPos.position.y, CharPos.position.z);
+        this.transform.position = CharPos.position;
 
         if (!GlobalData.isFeverOn)
         {

@@ -155,11 +155,11 @@ public class GroundCtrl : Singleton<GroundCtrl>
     {
         if (GlobalData.IsHMove)
         {
-            Distance = (int)Mathf.Round(CharPos.transform.position.x - StartGround.gameObject.transform.localPosition.x);
+            Distance = Mathf.Round(CharPos.transform.position.x - StartGround.gameObject.transform.localPosition.x);
         }
         if (GlobalData.IsVMove)
         {
-            Distance = (int)Mathf.Round(CharPos.transform.position.z - StartGround.gameObject.transform.localPosition.z);
+            Distance = Mathf.Round(CharPos.transform.position.z - StartGround.gameObject.transform.localPosition.z);
         }
 
         if (Distance >= _CheckDist)

@@ -37,7 +37,7 @@ public class GroundTxtCtrl : Singleton<GroundTxtCtrl>
 			SelectedLanguageNum = PlayerPrefs.GetInt("LanguageNum");
 			for(int i = 0; i < TextList.Length; i++)
 			{
-				TextList[i].GetComponent<TextMesh>().font = Fonts[SelectedLanguageNum];
+				TextList[i].font = Fonts[SelectedLanguageNum];
 				TextList[i].GetComponent<MeshRenderer>().material = FontMats[SelectedLanguageNum];
 			}
 		}

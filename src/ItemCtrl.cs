@@ -106,11 +106,11 @@ public class ItemCtrl : MonoBehaviour
             float ItemDist = 0;
             if (GlobalData.IsHMove)
             {
-                ItemDist = Mathf.Abs(this.transform.position.x - (GlobalData.StartGroundPosX));
+                ItemDist = Mathf.Abs(this.transform.position.x - GlobalData.StartGroundPosX);
             }
             if (GlobalData.IsVMove)
             {
-                ItemDist = Mathf.Abs(this.transform.position.z - (GlobalData.StartGroundPosZ));
+                ItemDist = Mathf.Abs(this.transform.position.z - GlobalData.StartGroundPosZ);
             }
 
             // Fever items are not placed within NoFeverDist moves of the start ground; a point

@@ -134,7 +134,7 @@ public class ScoreCtrl : Singleton<ScoreCtrl>
         {
             BarCheck(1);
             //점수 셋팅
-            int _Score = StageScoreAddMin + (int)Mathf.Round(StageLv * StageProgressBonus);
+            int _Score = StageScoreAddMin + StageLv * StageProgressBonus;
             ScoreCheck(_Score, CharPos.position);
             StartPos += _MoveDist;
         }

@@ -76,13 +76,13 @@ public class ScoreCtrlAddCtrl : Singleton<ScoreCtrlAddCtrl>
 
         ParticleSystem.EmissionModule emissionModuleA = FXStepA.emission;
         // Emission rates scale 4:2:1 with the combo, so at level 6 they are 24, 12 and 6.
-        emissionModuleA.rateOverTime = (int)Mathf.Round(StepCount * 4);
+        emissionModuleA.rateOverTime = StepCount * 4;
 
         ParticleSystem.EmissionModule emissionModuleB = FXStepB.emission;
-        emissionModuleB.rateOverTime = (int)Mathf.Round(StepCount * 2);
+        emissionModuleB.rateOverTime = StepCount * 2;
 
         ParticleSystem.EmissionModule emissionModuleC = FXStepC.emission;
-        emissionModuleC.rateOverTime = (int)Mathf.Round(StepCount);
+        emissionModuleC.rateOverTime = StepCount;
 
         if (GlobalData.IsGetTimeFX)
         {
@@ -170,8 +170,7 @@ public class ScoreCtrlAddCtrl : Singleton<ScoreCtrlAddCtrl>
 
         if (_Type == "IsWall" && !GlobalData.isFeverOn && GlobalData.IsUseMinnaNoStress)
         {
-            int AddFever = 0;
-            AddFever = (int)Mathf.Round(StepCount * GlobalData.FeverGetDouble);
+            int AddFever = (int)Mathf.Round(StepCount * GlobalData.FeverGetDouble);
 
             if (AddFever >= FeverAddMax)
             {

@@ -88,7 +88,7 @@ public class ScoreFxCtrl : Singleton<ScoreFxCtrl>
             if (IsUseLocalFontCombo)
             {
                 // Fonts and FontMats must have an entry for every saved language number.
-                FXStepTxt.GetComponent<TextMesh>().font = Fonts[SelectedLanguageNum];
+                FXStepTxt.font = Fonts[SelectedLanguageNum];
                 FXStepTxt.GetComponent<MeshRenderer>().material = FontMats[SelectedLanguageNum];
             }
 
@@ -97,27 +97,27 @@ public class ScoreFxCtrl : Singleton<ScoreFxCtrl>
 
             if (_StepCount == 0)
             {
-                FXStepTxt.text = LocalizeData.CoolLocal[SelectedLanguageNum].ToString();
+                FXStepTxt.text = LocalizeData.CoolLocal[SelectedLanguageNum];
             }
             if (_StepCount == 1)
             {
-                FXStepTxt.text = LocalizeData.GreatLocal[SelectedLanguageNum].ToString();
+                FXStepTxt.text = LocalizeData.GreatLocal[SelectedLanguageNum];
             }
             if (_StepCount == 2)
             {
-                FXStepTxt.text = LocalizeData.AwesomeLocal[SelectedLanguageNum].ToString();
+                FXStepTxt.text = LocalizeData.AwesomeLocal[SelectedLanguageNum];
             }
             if (_StepCount == 3)
             {
-                FXStepTxt.text = LocalizeData.AmazingLocal[SelectedLanguageNum].ToString();
+                FXStepTxt.text = LocalizeData.AmazingLocal[SelectedLanguageNum];
             }
             if (_StepCount == 4)
             {
-                FXStepTxt.text = LocalizeData.FantasticLocal[SelectedLanguageNum].ToString();
+                FXStepTxt.text = LocalizeData.FantasticLocal[SelectedLanguageNum];
             }
             if (_StepCount == 5)
             {
-                FXStepTxt.text = LocalizeData.MarvelousLocal[SelectedLanguageNum].ToString();
+                FXStepTxt.text = LocalizeData.MarvelousLocal[SelectedLanguageNum];
             }
         }
     }
@@ -135,7 +135,7 @@ public class ScoreFxCtrl : Singleton<ScoreFxCtrl>
 
             if (IsUseLocalFontCombo)
             {
-                StepPointTxt.GetComponent<TextMesh>().font = Fonts[SelectedLanguageNum];
+                StepPointTxt.font = Fonts[SelectedLanguageNum];
                 StepPointTxt.GetComponent<MeshRenderer>().material = FontMats[SelectedLanguageNum];
             }
 

@@ -92,8 +92,8 @@ public class StopWatch : Singleton<StopWatch>
         GlobalData.IsStopWatchGo = false;
         _TotalPlayTime = PlayerPrefs.GetInt("TotalPlayTime");
         // Converts minutes and seconds to total seconds, for example 2 min 5 s gives 125.
-        int _MinsValue = (int)Mathf.Round(MinValue * 60 + SecValue);
-        int _TimeSum = _TotalPlayTime + _MinsValue;
+        int _SecsValue = MinValue * 60 + SecValue;
+        int _TimeSum = _TotalPlayTime + _SecsValue;
         PlayerPrefs.SetInt("TotalPlayTime", _TimeSum);
         PlayerPrefs.Save();
     }
