@@ -58,7 +58,7 @@ public class ItemCtrl : MonoBehaviour
         }
         if (isPoint)
         {
-            PontRingGo();
+            PointRingGo();
         }
         if (isfever)
         {
@@ -99,7 +99,7 @@ public class ItemCtrl : MonoBehaviour
     {
         if (GlobalData.IsFeverItemSet)
         {
-            PontRingGo();
+            PointRingGo();
         }
         if (!GlobalData.IsFeverItemSet)
         {
@@ -117,7 +117,7 @@ public class ItemCtrl : MonoBehaviour
             // ring goes there instead.
             if (ItemDist < GlobalData.NoFeverDist * GlobalData.MoveDist)
             {
-                PontRingGo();
+                PointRingGo();
                 return;
             }
             if (ItemDist >= GlobalData.NoFeverDist * GlobalData.MoveDist)
@@ -127,7 +127,7 @@ public class ItemCtrl : MonoBehaviour
         }
 
     }
-    void PontRingGo()
+    void PointRingGo()
     {
         if (!GlobalData.IsUsePointItem)
         {

@@ -65,9 +65,9 @@ public class ScoreFxCtrl : Singleton<ScoreFxCtrl>
             {
                 _StepCount = FXCombo.Length - 1;
             }
-            GameObject FXStep = Instantiate(FXCombo[_StepCount], transform.position, Quaternion.identity);
-            FXStep.transform.position = _ItemPos + FxComboSetPos;
-            FXStep.transform.rotation = Quaternion.Euler(FxComboSetRot);
+            GameObject FX_ComboStep = Instantiate(FXCombo[_StepCount], transform.position, Quaternion.identity);
+            FX_ComboStep.transform.position = _ItemPos + FxComboSetPos;
+            FX_ComboStep.transform.rotation = Quaternion.Euler(FxComboSetRot);
         }
         if (IsUseLocalCombo && !GlobalData.IsLobby)
         {

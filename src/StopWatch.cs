@@ -20,7 +20,7 @@ public class StopWatch : Singleton<StopWatch>
     private float CurScoreF;
 
 
-    private double MillisecValue;
+    private double HundredthsValue;
     private int SecValue;
     private int MinValue;
 
@@ -49,11 +49,11 @@ public class StopWatch : Singleton<StopWatch>
 
             // Hundredths of a second, kept as a double so that small frame times add up without
             // drift; they roll into a second at 100.
-            MillisecValue += Time.deltaTime * 100;
-            if(MillisecValue >= 100)
+            HundredthsValue += Time.deltaTime * 100;
+            if(HundredthsValue >= 100)
             {
                 SecValue += 1;
-                MillisecValue -= 100;
+                HundredthsValue -= 100;
             }
 
             if (SecValue >= 60)
@@ -66,10 +66,10 @@ public class StopWatch : Singleton<StopWatch>
 
         else
         {
-            MillisecValue = (int)MillisecValue;
+            HundredthsValue = (int)HundredthsValue;
         }
 
-        var _CurValue = string.Format("{0:00} : {1:00} : {2:00}", MinValue, SecValue, (int)MillisecValue);
+        var _CurValue = string.Format("{0:00} : {1:00} : {2:00}", MinValue, SecValue, (int)HundredthsValue);
         CurTimeScoreText.text = _CurValue;
         ResultCurTimeScoreText.text = _CurValue;
 

@@ -6,7 +6,7 @@ using UnityEngine;
 public class TODCtrl : MonoBehaviour
 {
     public Transform CharPos;
-    private Vector3 shouldPosX;
+    private Vector3 shouldPos;
     public float timeX;
 
     private void Awake()
@@ -29,8 +29,8 @@ public class TODCtrl : MonoBehaviour
         {
             // Lerp factor is deltaTime times timeX, so a larger timeX follows more tightly; a
             // factor above 1 would overshoot into extrapolation-free clamping at the target.
-            shouldPosX = Vector3.Lerp(gameObject.transform.position, CharPos.transform.position, Time.deltaTime*timeX);
-            gameObject.transform.position = new Vector3(shouldPosX.x,  gameObject.transform.position.y, gameObject.transform.position.z);
+            shouldPos = Vector3.Lerp(gameObject.transform.position, CharPos.transform.position, Time.deltaTime*timeX);
+            gameObject.transform.position = new Vector3(shouldPos.x,  gameObject.transform.position.y, gameObject.transform.position.z);
         }
     }
 

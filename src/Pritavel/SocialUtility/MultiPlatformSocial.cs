@@ -31,13 +31,13 @@ public class MultiPlatformSocial : MonoBehaviour
 
     void Awake()
     {
-        int a = PlayerPrefs.GetInt("UseLogIn");
-        if(a ==0)
+        int useLogIn = PlayerPrefs.GetInt("UseLogIn");
+        if(useLogIn ==0)
         {
             isAutoSignIn = true;
         }
 
-        if(a ==1)
+        if(useLogIn ==1)
         {
             isAutoSignIn = false;
         }
